@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class Bomb : MonoBehaviour {
+
+    public Sprite freeze;
+    public Sprite bomb;
+
+	// Use this for initialization
+	void Start ()
+    {
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+}
