@@ -15,7 +15,7 @@ public class AnimationPlayBTNInGame : MonoBehaviour {
 
 	void OnEnable ()
     {
-        
+        StartCoroutine(DelayStart());
     }
 
     /// <summary>

@@ -5,6 +5,7 @@ public class ChangeDeviceInGame : MonoBehaviour
     public GameObject roadIpad, roadIphone, radarLevel6, baseObject;
     void Awake()
     {
+        ChangeRoad();
     }
 
     /// <summary>

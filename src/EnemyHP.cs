@@ -42,7 +42,7 @@ public class EnemyHP : MonoBehaviour {
        
 
         // The enemy is registered here and removed from the list in OnDestroy. EnemyCount is
-        // decremented on death rather than on destroy.
+        // decremented on death, or on destroy for an enemy that never died (one that left by the finish).
         GameVars.EnemyList.Add(this.gameObject);
 		GameVars.EnemyCount++;
 		
@@ -170,6 +170,8 @@ public class EnemyHP : MonoBehaviour {
 	void OnDestroy()
 	{
         GameVars.EnemyList.Remove(this.gameObject);
+        if (!deathCheck)
+            GameVars.EnemyCount--;
         // This drops the shared source's count so that its loop stops when the last enemy of this
         // kind is gone.
         enemySoundGameObject.GetComponent<EnemySound>().EnemiesCount--;

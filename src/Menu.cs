@@ -146,6 +146,7 @@ public class Menu : MonoBehaviour
         if (gameObject.name == "BonusBomb" && AddPrefs.GetBomb() == 0)
         {
             _isOnCooldown = true;
+            gameObject.GetComponent<Collider>().enabled = false;
             // The reload fill restarts from empty so the overlay shows the full 30 s countdown.
             ReloadImage.GetComponent<UI2DSprite>().fillAmount = 0;
             _buttonCooldown = 0;
@@ -154,6 +155,7 @@ public class Menu : MonoBehaviour
         if (gameObject.name == "BonusIce" && AddPrefs.GetFreeze() == 0)
         {
             _isOnCooldown = true;
+            gameObject.GetComponent<Collider>().enabled = false;
             ReloadImage.GetComponent<UI2DSprite>().fillAmount = 0;
             _buttonCooldown = 0;
         }
@@ -230,7 +232,7 @@ public class Menu : MonoBehaviour
                 case "Menu":
                     StartScene.state = StartScene.stateMenu.changeLevel;
                     // Time scale is reset because leaving from the pause menu may leave it at 0.
-                    Application.LoadLevel("_Menu");
+                    Application.LoadLevel("Menu");
                     Time.timeScale = 1;
                     break;
                 case "Restart":
@@ -421,7 +423,7 @@ public class Menu : MonoBehaviour
                     // Levels chain up to "Level 7". From 6 the counter moves to 7, and after that
                     // Next does nothing. The scene name is built as "Level " plus the number, so
                     // it must match the scene names.
-                    if (ChangeLevel.activeLevel < 6)
+                    if (ChangeLevel.activeLevel < 7)
                     {
                         ChangeLevel.activeLevel += 1;
                         LoadingScene.sceneName = "Level " + ChangeLevel.activeLevel;
@@ -431,8 +433,14 @@ public class Menu : MonoBehaviour
                         print("gameOver");
                     break;
                 case "Sound"://sound
+                    Navigation.SoundEnabled = !Navigation.SoundEnabled;
+                    MuteCheck();
+                    Start();
                     break;
                 case "Music":
+                    Navigation.MusicEnabled = !Navigation.MusicEnabled;
+                    MuteCheck();
+                    Start();
                     break;
                 default:
                     if (gameObject.tag == "levelbutton" && Application.loadedLevelName == "Menu")
@@ -482,7 +490,7 @@ public class Menu : MonoBehaviour
                                     // window that is.
                                     gameObject.transform.parent.gameObject.SetActive(false);
                                     BackWindow.SetActive(true);
-                                    Navigation.State = Navigation.MenuStates.OnMenu;
+                                    Navigation.State = Navigation.MenuStates.Root;
                                 }
                                 break;
                             case "Help":

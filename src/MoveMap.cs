@@ -37,7 +37,7 @@ public class MoveMap : MonoBehaviour
 
     void Update()
     {
-        if (!GameVars.isOver && !GameVars.PauseCheck && GameVars.mouseState == MouseState.Default)
+        if (!GameVars.isOver && !GameVars.PauseCheck && GameVars.mouseState == GameVars.MouseStates.Default)
         {
             // Touches at or below 80 pixels from the bottom are ignored, so taps on the bottom UI
             // strip never drop a boost.

@@ -13,7 +13,8 @@ public class MusicScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
     {
-	    
+	    MusicCheck = !Navigation.MusicEnabled;
+	    MuteCheck();
 	}
 
     /// <summary>

@@ -64,7 +64,7 @@ public class SpawnerAI : MonoBehaviour
 	void Update()
 	{
 		//Создание противников на волну. Работает всегда, кроме паузы, проигрыша и перехода на новую волну.
-		if (GameVars.waveDelayTimer <= 0f && GameVars.waveNumber < 10) {
+		if (GameVars.waveDelayTimer <= 0f && GameVars.waveNumber < waveAmount.Length) {
 			//Создание противников на волну. Работает только на первом левеле.
 
 			if (Application.loadedLevelName == "Level 1" && !GameVars.isOver) {

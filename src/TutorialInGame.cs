@@ -37,6 +37,7 @@ public class TutorialInGame : MonoBehaviour
 	public static bool testFour;
 	public GameObject playBtnMain;
 	public GameObject playBtnTMP;
+	private int shownStep = 1;
 
 	// Use this for initialization
 	void Start () {
@@ -90,7 +91,23 @@ public class TutorialInGame : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-		
+		// The steps follow the play: step 2 once the first tower stands, step 3 when the first wave is
+		// cleared, step 3 hidden once it is done, and step 4 when the second wave is cleared.
+		if (PlayerPrefs.GetInt("isTutOver") != 0)
+			return;
+		if (shownStep == 1 && isFirstStepDone) {
+			shownStep = 2;
+			OpenSecondStepTutorial();
+		} else if (shownStep == 2 && isSecondStepDone && GameVars.EnemyCount == 0) {
+			shownStep = 3;
+			OpenThirdStepTutorial();
+		} else if (shownStep == 3 && isThirdStepDone) {
+			shownStep = 4;
+			CloseThirdStepTutorial();
+		} else if (shownStep == 4 && testFour && GameVars.EnemyCount == 0) {
+			shownStep = 5;
+			OpenFourStepTutorial();
+		}
 	}
 
 	IEnumerator  MoveIenumeratorDown()

@@ -31,7 +31,10 @@ public class WordsSelectLanguage : MonoBehaviour
 	{	
 		single = this;
 		deviceLanguage = Application.systemLanguage;
-		deviceLocalization = ConvertToLocalizationFromLanguage(deviceLanguage);
+		// A language chosen in the scene wins over the device's.
+		deviceLocalization = SelectLanguage == Language.System
+			? ConvertToLocalizationFromLanguage(deviceLanguage)
+			: ConverToSelectedLocalization(SelectLanguage.ToString());
 		print(deviceLocalization);
 		
 		// This code may be unsupported until SetWords checks it against the build's list.
