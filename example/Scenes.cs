@@ -391,13 +391,13 @@ public static class Scenes
         ai.spriteNameDeath = kind + "_death";
         ai.spriteNameDeathLeft = kind + "_deathLeft";
         ai.EnemyPrice = 4 + n;
-        ai.CurrentSpeed = 3 + n % 3;
+        ai.CurrentSpeed = 2 + n % 3;
         ai.Damage = 1 + n / 5;
         ai.BoomAnimation = boom;
         ai.IceColb = ice;
         ai.enemySound = Clip(kind, 2);
         EnemyHP hp = go.AddComponent<EnemyHP>();
-        hp.maxHP = 10 + 10 * n;
+        hp.maxHP = 10 + 5 * n;
         hp.hpBar = Obj("hpBar", go, 0, 25);
         SpriteWidget(hp.hpBar, "hpBar", 40, 5, 3);
         hp.deathSounds = new[] { Clip("death") };
@@ -417,6 +417,8 @@ public static class Scenes
         go.AddComponent<AudioSource>().clip = Clip("shot");
         go.AddComponent<AudioSource>().playOnAwake = false;
         TurretAI ai = go.AddComponent<TurretAI>();
+        // The price the tower buttons read before a tower exists; TurretHP's first level sets the same.
+        ai.TowerPrice = 50;
         TurretHP hp = go.AddComponent<TurretHP>();
         hp.towerType = n;
         TurretMenu menu = go.AddComponent<TurretMenu>();
