@@ -390,7 +390,7 @@ public static class Scenes
         ai.spriteNameRight = kind + "_right_";
         ai.spriteNameDeath = kind + "_death";
         ai.spriteNameDeathLeft = kind + "_deathLeft";
-        ai.EnemyPrice = 4 + n;
+        ai.EnemyPrice = 10 + n;
         ai.CurrentSpeed = 2 + n % 3;
         ai.Damage = 1 + n / 5;
         ai.BoomAnimation = boom;

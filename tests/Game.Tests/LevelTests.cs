@@ -120,7 +120,7 @@ public class LevelTests
         Assert.Equal(1, GameVars.waveNumber);
         Assert.Equal(5, GameVars.killedEnemies);
         Assert.Equal(0, GameVars.passedEnemies);
-        Assert.Equal(5 * 5, AddPrefs.GetMoney());
+        Assert.Equal(5 * 11, AddPrefs.GetMoney());
         Assert.Empty(GameVars.EnemyList);
         EnemySound loop = GameObject.Find("enemy1_source").GetComponent<EnemySound>();
         Assert.Equal(0, loop.EnemiesCount);
