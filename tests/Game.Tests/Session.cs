@@ -25,14 +25,14 @@ static class Session
         string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
         File.WriteAllLines(file, prefs);
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
+        Screen.SetResolution(1024, 768, false);
         return Restart();
     }
 
-    /// <summary>A new run that keeps the prefs file.</summary>
+    /// <summary>A new run that keeps the prefs file and the screen.</summary>
     public static Player Restart()
     {
         Host.Reset();
-        Screen.SetResolution(1024, 768, false);
         if (initial == null)
         {
             // The statics as they are when the game loads: read once, before any test plays.
