@@ -114,6 +114,11 @@ public class Player
             text.WriteLine("life: " + GameVars.BaseLife);
             text.WriteLine("wave: " + GameVars.waveNumber);
             text.WriteLine("enemies: " + GameVars.EnemyCount);
+            if (GameVars.EnemyList.Count > 0)
+            {
+                Vector3 p = GameVars.EnemyList[0].transform.localPosition;
+                text.WriteLine("first enemy at: " + Math.Round(p.x) + " " + Math.Round(p.y));
+            }
             text.WriteLine("killed: " + GameVars.killedEnemies);
             text.WriteLine("passed: " + GameVars.passedEnemies);
             text.WriteLine("towers: " + GameVars.TurretsList.Count(t => t.tag == "placed"));

@@ -51,6 +51,28 @@ public class MenuTests
     }
 
     [Fact]
+    public void ThePanelButtonsSlideTheirPanelOutAndBack()
+    {
+        Player player = Session.Start("isTutOver=1", "tutorLevel2=1");
+        Session.Level("Level 2");
+        Transform panel = GameObject.Find("InfoPanel").transform, small = GameObject.Find("SmallInfoPanel").transform;
+
+        player.Tap("PanelButton");
+        player.Tap("SmallPanelButton");
+        Host.Run(1);
+        Assert.Equal(1000f, panel.localPosition.x);
+        Assert.Equal(835f, small.localPosition.x);
+        Assert.Null(GameObject.Find("HelpArrow"));
+
+        player.Tap("PanelButton");
+        player.Tap("SmallPanelButton");
+        Host.Run(1);
+        Assert.Equal(300f, panel.localPosition.x);
+        Assert.Equal(-250f, small.localPosition.x);
+        Assert.NotNull(GameObject.Find("HelpArrow"));
+    }
+
+    [Fact]
     public void SoundAndMusicButtonsFlipTheSettingShowItAndSaveIt()
     {
         Player player = Session.Start();
