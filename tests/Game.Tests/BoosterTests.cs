@@ -18,6 +18,16 @@ public class BoosterTests
         return GameVars.EnemyList[0].transform.localPosition;
     }
 
+    /// <summary>Arms the booster, then holds on the map at the point and lets go there.</summary>
+    static void Drop(Player player, string booster, float x, float y)
+    {
+        player.Tap(booster);
+        Host.Run(0.1f);
+        player.Hold(x, y);
+        player.Release(x, y);
+        Host.Run(1);
+    }
+
     [Fact]
     public void ABombDroppedOnTheWaveKillsItAndItsLastChargeComesBackAfterTheCooldown()
     {
@@ -47,11 +57,7 @@ public class BoosterTests
         Player player = Level2("Bomb=2");
         Vector3 target = Enemy();
 
-        player.Tap("BonusBomb");
-        Host.Run(0.1f);
-        player.Hold(-target.x, -target.y);
-        player.Release(-target.x, -target.y);
-        Host.Run(1);
+        Drop(player, "BonusBomb", -target.x, -target.y);
 
         Assert.Equal(0, GameVars.killedEnemies);
         Assert.All(GameVars.EnemyList, e => Assert.Equal(e.GetComponent<EnemyHP>().maxHP, e.GetComponent<EnemyHP>().curHP));
@@ -66,11 +72,7 @@ public class BoosterTests
         Vector3 target = Enemy();
         EnemyAI frozen = GameVars.EnemyList[0].GetComponent<EnemyAI>();
 
-        player.Tap("BonusIce");
-        Host.Run(0.1f);
-        player.Hold(target.x, target.y);
-        player.Release(target.x, target.y);
-        Host.Run(1);
+        Drop(player, "BonusIce", target.x, target.y);
         Vector3 stopped = frozen.transform.localPosition;
         Host.Run(2);
 
@@ -90,11 +92,7 @@ public class BoosterTests
         Assert.Equal(150, AddPrefs.GetMoney());
 
         Vector3 target = Enemy();
-        player.Tap("BonusBomb");
-        Host.Run(0.1f);
-        player.Hold(target.x, target.y);
-        player.Release(target.x, target.y);
-        Host.Run(1);
+        Drop(player, "BonusBomb", target.x, target.y);
         int gems = AddPrefs.GetMoney();
         player.Tap("ResetCooldowns");
 
