@@ -3,12 +3,11 @@
 // rewarded video grants its reward (OnAdRewarded). Written from what the game's scripts call; not the plug-in's
 // code. See README.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
-    public enum AdPosition { Top, Bottom }
-    public enum Gender { Unknown, Male, Female }
+    public enum AdPosition { Top }
+    public enum Gender { Male }
 
     public class AdSize
     {
@@ -21,10 +20,8 @@ namespace GoogleMobileAds.Api
 
         public class Builder
         {
-            readonly List<string> keywords = new List<string>();
-
             public Builder AddTestDevice(string deviceId) { return this; }
-            public Builder AddKeyword(string keyword) { keywords.Add(keyword); return this; }
+            public Builder AddKeyword(string keyword) { return this; }
             public Builder SetGender(Gender gender) { return this; }
             public Builder SetBirthday(DateTime birthday) { return this; }
             public Builder TagForChildDirectedTreatment(bool tag) { return this; }

@@ -14,7 +14,7 @@ public class UIWidget : MonoBehaviour
     public Color color = Color.white;
 
     /// <summary>Sizes the widget to its art; blank placeholder art keeps the size it has.</summary>
-    public virtual void MakePixelPerfect() { }
+    public void MakePixelPerfect() { }
 }
 
 /// <summary>The sprite names an atlas holds (the art itself is blank).</summary>
@@ -33,15 +33,6 @@ public class UI2DSprite : UIWidget
 {
     public Sprite sprite2D;
     public float fillAmount = 1f;
-
-    public override void MakePixelPerfect()
-    {
-        if (sprite2D != null)
-        {
-            width = sprite2D.texture.width;
-            height = sprite2D.texture.height;
-        }
-    }
 }
 
 public class UILabel : UIWidget
@@ -234,7 +225,6 @@ public static class NGUITools
         return go;
     }
 
-    /// <summary>A copy of the prefab at the parent's origin.</summary>
     public static GameObject AddChild(GameObject parent, GameObject prefab) { return Host.Clone(prefab, parent.transform); }
 
     public static void Destroy(UnityEngine.Object obj) { UnityEngine.Object.Destroy(obj); }

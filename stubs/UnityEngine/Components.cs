@@ -10,7 +10,6 @@ namespace UnityEngine
     /// <summary>An orthographic camera: the screen's height spans twice orthographicSize world units.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public Rect rect = new Rect(0, 0, 1, 1);
 

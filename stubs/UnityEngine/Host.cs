@@ -401,9 +401,9 @@ namespace UnityEngine
                 c.destroyed = true;
         }
 
-        /// <summary>Copies an object with its children. References that lead inside the copied hierarchy point at
-        /// the copy; the rest stay. The copy is named "X(Clone)" when it is made at the top of a scene (Instantiate)
-        /// and wakes at once if it is active there.</summary>
+        /// <summary>Copies an object with its children, named "X(Clone)": at the top of the scene where the
+        /// original stands (Instantiate), or at the origin of a parent (NGUITools.AddChild). References that lead
+        /// inside the copied hierarchy point at the copy; the rest stay. An active copy wakes at once.</summary>
         internal static GameObject Clone(GameObject original, Transform parent)
         {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -413,8 +413,12 @@ namespace UnityEngine
                 if (pair.Key is Component && !(pair.Key is Transform))
                     CopyFields((Component)pair.Key, (Component)pair.Value, map);
             copy.transform.Attach(parent);
-            if (parent == null)
-                copy.transform.localPosition = original.transform.position;
+            copy.transform.localPosition = parent == null ? original.transform.position : Vector3.zero;
+            if (parent != null)
+            {
+                copy.transform.localRotation = Quaternion.identity;
+                copy.transform.localScale = Vector3.one;
+            }
             if (copy.activeInHierarchy && !building)
                 WakeTree(copy);
             return copy;

@@ -36,9 +36,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject go = original as GameObject ?? ((Component)(Object)original).gameObject;
-            GameObject copy = Host.Clone(go, null);
-            return original is GameObject ? (T)(Object)copy : (T)(Object)copy.GetComponent(original.GetType());
+            return (T)(Object)Host.Clone((GameObject)(Object)original, null);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -102,14 +100,6 @@ namespace UnityEngine
                 if (c is T)
                     return (T)(object)c;
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-                if (type.IsInstanceOfType(c))
-                    return c;
-            return null;
         }
 
         public T[] GetComponents<T>()
