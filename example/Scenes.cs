@@ -279,8 +279,9 @@ public static class Scenes
         moveMap.pricel = Obj("pricel", root, 0, 0, false);
         moveMap.wayPoint = vars.Path[0];
 
-        Obj("Main Camera", null).tag = "MainCamera";
-        GameObject.Find("Main Camera").AddComponent<Camera>().orthographicSize = 1;
+        GameObject main = Obj("Main Camera", null);
+        main.tag = "MainCamera";
+        main.AddComponent<Camera>().orthographicSize = 1;
         GameObject viewport = Obj("ViewportCamera", null);
         viewport.AddComponent<Camera>();
         UIViewport fit = viewport.AddComponent<UIViewport>();

@@ -52,12 +52,12 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
     }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool enabled = true;
 
-        internal virtual Vector3 Min { get { return transform.position; } }
-        internal virtual Vector3 Max { get { return transform.position; } }
+        internal abstract Vector3 Min { get; }
+        internal abstract Vector3 Max { get; }
 
         internal float DistanceTo(Vector3 p)
         {
