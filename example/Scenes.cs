@@ -428,8 +428,9 @@ public static class Scenes
         menu.GreenRedSpots = greenRed;
         SpriteWidget(Obj("spot", go, 0, -30), "spotGreen", 60, 20, 1);
         foreach (string muzzle in new[] { "Down", "Left", "Right", "Back" })
-            foreach (string set in n == 1 ? new[] { "1", "2" } : new[] { "" })
-                Obj("posBullet" + muzzle + set, go, muzzle == "Left" ? -20 : muzzle == "Right" ? 20 : 0, muzzle == "Down" ? -20 : muzzle == "Back" ? 20 : 0);
+            foreach (string set in n == 2 ? new[] { "1", "2" } : new[] { "" })
+                Obj("posBullet" + muzzle + set, go, (muzzle == "Left" ? -20 : muzzle == "Right" ? 20 : 0) + (set == "1" ? -8 : set == "2" ? 8 : 0),
+                    muzzle == "Down" ? -20 : muzzle == "Back" ? 20 : 0);
         GameObject fire = Obj("Fire", go, 0, 0, false);
         SpriteWidget(fire, "fire" + n, 20, 20, 5);
         GameObject bullet = Obj("Bullet", go, 0, 0, false);

@@ -530,9 +530,9 @@ public class SpawnerAI : MonoBehaviour
 	}
 	private void HardLevel(GameObject[]  spawnPoint)
     {
-        // Random.Range is evaluated again on every loop test, so the wave size is not a single
-        // draw between 10 and 49.
-        for (int i = 0; i < Random.Range(10, 50); i++)
+        // The wave size is one draw between 10 and 49.
+        int amount = Random.Range(10, 50);
+        for (int i = 0; i < amount; i++)
         {
             // The int overload of Random.Range excludes the upper bound, so indices run from 0 to
             // RandomUnits - 1 and from 0 to the last spawn point.
@@ -580,10 +580,10 @@ public class SpawnerAI : MonoBehaviour
 	/// </summary>
 	private void SpawnPosition(GameObject tmp, GameObject spawnPoint, int i, float gip)
     {
-        // Level 7 and HardLevel have no case, so their mobs stay at the position
-        // NGUITools.AddChild gave them.
+        // Level 7 and HardLevel have no case of their own and line their mobs up as Level 1 does.
         switch (Application.loadedLevelName)
         {
+            default:
             case "Level 1":
                 tmp.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x, spawnPoint.transform.localPosition.y + (i * gip));
                 break;

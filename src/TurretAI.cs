@@ -66,9 +66,9 @@ public class TurretAI : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Start () {
-		// Tower type 1 prefabs name their muzzle children with a 1 suffix and also have a second
-		// set ending in 2.
-		if (GetComponent<TurretHP> ().towerType == 1) {
+		// Tower type 2 prefabs, which fire two projectiles, name their muzzle children with a 1
+		// suffix and have a second set ending in 2.
+		if (GetComponent<TurretHP> ().towerType == 2) {
 			posBulletDown = (Vector2)transform.FindChild ("posBulletDown1").transform.localPosition;
 			posBulletLeft = (Vector2)transform.FindChild ("posBulletLeft1").transform.localPosition;
 			posBulletRight = (Vector2)transform.FindChild ("posBulletRight1").transform.localPosition;

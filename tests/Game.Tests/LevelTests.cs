@@ -57,6 +57,24 @@ public class LevelTests
     }
 
     [Fact]
+    public void Level7LinesItsWaveUpFromTheSpawnPoints()
+    {
+        Player player = Session.Start("isTutOver=1", "passLevel=8");
+        Session.Level("Level 7");
+        player.Tap("NextWave");
+        Host.Step(Host.FrameTime);
+
+        Assert.NotEmpty(GameVars.EnemyList);
+        foreach (GameObject enemy in GameVars.EnemyList)
+        {
+            Vector3 spawn = enemy.GetComponent<EnemyAI>().spawnPoint.transform.localPosition;
+            // One frame's walk away at most.
+            Assert.InRange(enemy.transform.localPosition.x, spawn.x - 10, spawn.x + 10);
+            Assert.True(enemy.transform.localPosition.y > spawn.y - 10);
+        }
+    }
+
+    [Fact]
     public void ATowerDroppedOnAFreePlaceIsBuiltAndCharged()
     {
         Player player = Level2(120);
@@ -109,10 +127,15 @@ public class LevelTests
     public void TowersShootTheWaveDownAndEachDeathPaysItsPrice()
     {
         Player player = Level2(100);
-        player.Drag("Tower1", "Place4/TowerPlace");
-        player.Drag("Tower2", "Place3/TowerPlace");
+        player.Drag("Tower1", "Place3/TowerPlace");
+        player.Drag("Tower2", "Place4/TowerPlace");
 
         player.Tap("NextWave");
+        TurretAI twin = Tower(4).GetComponent<TurretAI>();
+        for (int frame = 0; frame < 250 && twin.tmp2 == null; frame++)
+            Host.Step(Host.FrameTime);
+        // A type 2 tower's two projectiles leave from its two muzzles, 16 apart.
+        Assert.Equal(16f, (twin.tmp2.transform.localPosition - twin.tmp.transform.localPosition).x, 1);
         Host.Run(5);
         Assert.True(GameVars.EnemyList.Count(e => e.GetComponent<EnemyHP>().curHP < e.GetComponent<EnemyHP>().maxHP) > 0);
         Host.Run(25);
