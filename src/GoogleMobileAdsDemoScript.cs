@@ -31,8 +31,8 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 				RequestInterstitial();
 				bannerView.Show();
 			}
-			RequestRewardBasedVideo();
 		}
+		RequestRewardBasedVideo();
 	}
 	
 	// Update is called once per frame
@@ -118,12 +118,14 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 
     public void CloseBanner()
     {
-        bannerView.Destroy();
+        if (bannerView != null)
+            bannerView.Destroy();
     }
 
     public void CloseInterstitial()
     {
-        interstitial.Destroy();
+        if (interstitial != null)
+            interstitial.Destroy();
     }
 
 	void OnApplicationPause(bool isPause) {
@@ -145,6 +147,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 				{
 					if(!interstitial.IsLoaded())
 					{
+						interstitial.Destroy();
 						RequestInterstitial();
 					}
 				}

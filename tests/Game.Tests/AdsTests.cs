@@ -57,7 +57,7 @@ public class AdsTests
     }
 
     [Fact]
-    public void APaidGameShowsNoBannerAndNoInterstitial()
+    public void APaidGameShowsNoBannerAndNoInterstitialAndWithInterstitialsTurnedOffAVideoStillRewards()
     {
         Player player = null;
         string start = Printed(() => player = Session.Start("isTutOver=1", "buy=1"));
@@ -68,5 +68,11 @@ public class AdsTests
         player.Tap("LevelsWindow/Back");
         player.Tap("WatchVideo");
         Assert.Equal(1, AddPrefs.GetBomb());
+
+        player = Session.Restart(() => DontDestroy.Instance.dontShowInterstitial = true);
+        int bombs = AddPrefs.GetBomb();
+        player.Tap("WatchVideo");
+        Assert.Equal(bombs + 1, AddPrefs.GetBomb());
+        Assert.Empty(Host.Errors);
     }
 }

@@ -29,8 +29,8 @@ static class Session
         return Restart();
     }
 
-    /// <summary>A new run that keeps the prefs file and the screen.</summary>
-    public static Player Restart()
+    /// <summary>A new run that keeps the prefs file and the screen; set runs once the menu is built, before its first frame.</summary>
+    public static Player Restart(Action set = null)
     {
         Host.Reset();
         if (initial == null)
@@ -52,6 +52,8 @@ static class Session
         PlayerPrefs.Load();
         Scenes.Register();
         Host.Load("Menu");
+        if (set != null)
+            set();
         Host.Step(Host.FrameTime);
         return Player;
     }
