@@ -17,8 +17,8 @@ public class AnimationLevelNum : MonoBehaviour
     }
 
     /// <summary>
-    /// Needs a sibling named "shadow" under the same parent. Runs on every enable, so each
-    /// re-enable starts one more loop.
+    /// Needs a sibling named "shadow" under the same parent. Runs on every enable; OnDisable stops
+    /// the loop and puts the item back, so each enable starts it afresh.
     /// </summary>
     void OnEnable()
     {
@@ -51,6 +51,10 @@ public class AnimationLevelNum : MonoBehaviour
 
     void OnDisable()
     {
+        // Back to the resting place and width, so that the next enable measures from them.
+        LeanTween.cancel(gameObject);
+        Move(downPosition);
+        ScaleShadow(startPosition == upPosition ? shadowWidth + 40f : shadowWidth);
     }
 
     /// <summary>

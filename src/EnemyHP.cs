@@ -82,10 +82,12 @@ public class EnemyHP : MonoBehaviour {
 
     public void ChangeHP(float adjust)
     {
-        // Healing past max clamps curHP without redrawing the bar, so the bar can show a lower
-        // value than curHP.
+        // Healing past max clamps curHP at max and draws the bar full.
         if (curHP + adjust > maxHP)
+        {
             curHP = maxHP;
+            hpBar.transform.localScale = new Vector3(maxBar, hpBar.transform.localScale.y, hpBar.transform.localScale.z);
+        }
         else
         {
             curHP += adjust;
@@ -96,7 +98,10 @@ public class EnemyHP : MonoBehaviour {
     public virtual void ChangeHP(float adjust, int towerType)
     {
 		if (curHP + adjust > maxHP)
+        {
             curHP = maxHP;
+            hpBar.transform.localScale = new Vector3(maxBar, hpBar.transform.localScale.y, hpBar.transform.localScale.z);
+        }
         else if (towerType == 3)
         {
             // For tower type 3, tParam only grows, so each call applies a larger share of adjust.
@@ -170,6 +175,9 @@ public class EnemyHP : MonoBehaviour {
 	void OnDestroy()
 	{
         GameVars.EnemyList.Remove(this.gameObject);
+        // A coin that was never shown goes with its enemy.
+        if (!deathCheck || Application.loadedLevelName == "HardLevel")
+            Destroy(tmpCoin);
         if (!deathCheck)
             GameVars.EnemyCount--;
         // This drops the shared source's count so that its loop stops when the last enemy of this

@@ -23,6 +23,8 @@ public class MoveMap : MonoBehaviour
     public GameObject pricel;
 
     private Ray ray;
+    // Thaws still to come; only the last one restores the enemies.
+    private int thawsPending;
     private RaycastHit hit;
 
     /// <summary>
@@ -163,8 +165,9 @@ public class MoveMap : MonoBehaviour
                     EnemyAI enm = col.GetComponent<EnemyAI>();
                     enm.CurrentSpeed = 0;
                     col.GetComponent<UISprite>().color = new Color(0, 1, 1, 1);
-                    // One thaw coroutine starts per frozen enemy; each one resets every enemy in
-                    // GameVars.EnemyList after 4 s, including ones frozen later.
+                    // One thaw starts per frozen enemy; after 4 s the last one still pending
+                    // resets every enemy in GameVars.EnemyList, so a later freeze lasts its 4 s.
+                    thawsPending++;
                     StartCoroutine(StartAllEnemies(4f));
                 }
                 else
@@ -199,6 +202,8 @@ public class MoveMap : MonoBehaviour
     IEnumerator StartAllEnemies(float time)
     {
         yield return new WaitForSeconds(time);
+        if (--thawsPending > 0)
+            yield break;
         foreach (GameObject enemy in GameVars.EnemyList)
         {
             EnemyAI enm = enemy.GetComponent<EnemyAI>();

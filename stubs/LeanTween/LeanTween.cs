@@ -44,6 +44,12 @@ public static class LeanTween
         return tweens.Any(t => t.target == gameObject);
     }
 
+    /// <summary>Stops the object's tweens where they stand.</summary>
+    public static void cancel(GameObject gameObject)
+    {
+        tweens.RemoveAll(t => t.target == gameObject);
+    }
+
     internal static void Advance()
     {
         foreach (LTDescr t in tweens.ToArray())
