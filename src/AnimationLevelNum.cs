@@ -22,7 +22,7 @@ public class AnimationLevelNum : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        shadow = transform.parent.transform.FindChild("shadow").gameObject;
+        shadow = transform.parent.FindChild("shadow").gameObject;
 
         randomTime = Random.Range(2f, 3f);
 

@@ -389,13 +389,13 @@ public class Menu : MonoBehaviour
                     // closes the second tutorial step if it is showing.
                     if (GameObject.Find("NextWave2"))
                     {
-                        GameObject.Find("NextWave2").gameObject.SetActive(false);
+                        GameObject.Find("NextWave2").SetActive(false);
                     }
                     if (GameObject.Find("secondStep"))
                     {
                         TutorialInGame.isOpenTutorialAllWindow = false;
                         TutorialInGame.isOpenSecondTutorial = false;
-                        GameObject.Find("secondStep").gameObject.SetActive(false);
+                        GameObject.Find("secondStep").SetActive(false);
                     }
                     break;
                 case "NextWave2":
@@ -410,13 +410,13 @@ public class Menu : MonoBehaviour
                     }
                     if (GameObject.Find("NextWave2"))
                     {
-                        GameObject.Find("NextWave2").gameObject.SetActive(false);
+                        GameObject.Find("NextWave2").SetActive(false);
                     }
                     if (GameObject.Find("secondStep"))
                     {
                         TutorialInGame.isOpenTutorialAllWindow = false;
                         TutorialInGame.isOpenSecondTutorial = false;
-                        GameObject.Find("secondStep").gameObject.SetActive(false);
+                        GameObject.Find("secondStep").SetActive(false);
                     }
                     break;
                 case "Next":
@@ -542,11 +542,11 @@ public class Menu : MonoBehaviour
                                     // The open position is saved before sliding off-screen so the
                                     // next press can slide back to it. The value is kept per
                                     // instance, so the first press must be a close.
-                                    tmpGO = gameObject.transform.parent.gameObject.transform.localPosition;
+                                    tmpGO = gameObject.transform.parent.localPosition;
                                     // x = 1000 moves the panel off-screen to the right, with y
                                     // kept the same.
                                     TweenPosition.Begin(gameObject.transform.parent.gameObject, 0.5f,
-                                        new Vector2(1000f, gameObject.transform.parent.transform.localPosition.y));
+                                        new Vector2(1000f, gameObject.transform.parent.localPosition.y));
                                 }
                                 else
                                 {
@@ -560,9 +560,9 @@ public class Menu : MonoBehaviour
                                     if (Navigation.smallPanelState == Navigation.PanelStates.Open)
                                     {
                                         Navigation.smallPanelState = Navigation.PanelStates.Close;
-                                        tmpGO = gameObject.transform.parent.gameObject.transform.localPosition;
+                                        tmpGO = gameObject.transform.parent.localPosition;
                                         TweenPosition.Begin(gameObject.transform.parent.gameObject, 0.5f,
-                                            new Vector2(835f, gameObject.transform.parent.transform.localPosition.y));
+                                            new Vector2(835f, gameObject.transform.parent.localPosition.y));
                                     }
                                     else
                                     {

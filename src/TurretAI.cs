@@ -69,19 +69,19 @@ public class TurretAI : MonoBehaviour {
 		// Tower type 2 prefabs, which fire two projectiles, name their muzzle children with a 1
 		// suffix and have a second set ending in 2.
 		if (GetComponent<TurretHP> ().towerType == 2) {
-			posBulletDown = (Vector2)transform.FindChild ("posBulletDown1").transform.localPosition;
-			posBulletLeft = (Vector2)transform.FindChild ("posBulletLeft1").transform.localPosition;
-			posBulletRight = (Vector2)transform.FindChild ("posBulletRight1").transform.localPosition;
-			posBulletBack = (Vector2)transform.FindChild ("posBulletBack1").transform.localPosition;
-			posBulletDown2 = (Vector2)transform.FindChild ("posBulletDown2").transform.localPosition;
-			posBulletLeft2 = (Vector2)transform.FindChild ("posBulletLeft2").transform.localPosition;
-			posBulletRight2 = (Vector2)transform.FindChild ("posBulletRight2").transform.localPosition;
-			posBulletBack2 = (Vector2)transform.FindChild ("posBulletBack2").transform.localPosition;
+			posBulletDown = transform.FindChild ("posBulletDown1").localPosition;
+			posBulletLeft = transform.FindChild ("posBulletLeft1").localPosition;
+			posBulletRight = transform.FindChild ("posBulletRight1").localPosition;
+			posBulletBack = transform.FindChild ("posBulletBack1").localPosition;
+			posBulletDown2 = transform.FindChild ("posBulletDown2").localPosition;
+			posBulletLeft2 = transform.FindChild ("posBulletLeft2").localPosition;
+			posBulletRight2 = transform.FindChild ("posBulletRight2").localPosition;
+			posBulletBack2 = transform.FindChild ("posBulletBack2").localPosition;
 		} else {
-			posBulletDown = (Vector2)transform.FindChild ("posBulletDown").transform.localPosition;
-			posBulletLeft = (Vector2)transform.FindChild ("posBulletLeft").transform.localPosition;
-			posBulletRight = (Vector2)transform.FindChild ("posBulletRight").transform.localPosition;
-			posBulletBack = (Vector2)transform.FindChild ("posBulletBack").transform.localPosition;
+			posBulletDown = transform.FindChild ("posBulletDown").localPosition;
+			posBulletLeft = transform.FindChild ("posBulletLeft").localPosition;
+			posBulletRight = transform.FindChild ("posBulletRight").localPosition;
+			posBulletBack = transform.FindChild ("posBulletBack").localPosition;
 		}
 
 		// The reload bar's starting x scale counts as full, and reloading shrinks it in proportion
@@ -131,7 +131,7 @@ public class TurretAI : MonoBehaviour {
 			//Если врагов поблизости не обнаружено, тогда все обнуляется и поиск нового врага.
 			if (currentTarget != null) {
 				if (!currentTarget.GetComponent<EnemyHP> ().deathCheck) {
-					float Distance = Vector2.Distance ((Vector2)this.gameObject.transform.localPosition, (Vector2)currentTarget.transform.localPosition);
+					float Distance = Vector2.Distance (this.gameObject.transform.localPosition, currentTarget.transform.localPosition);
 					// A target closer than minDistance is dropped just like one beyond
 					// maxDistance.
 					if (Distance > minDistance && Distance < maxDistance) {
@@ -307,9 +307,9 @@ public class TurretAI : MonoBehaviour {
 			{
 				// Distance 0 means nothing has been found yet; an enemy sitting exactly on the
 				// tower also leaves it 0, so the next enemy found replaces it.
-				if (Vector2.Distance((Vector2)inTarget.transform.localPosition, (Vector2)this.gameObject.transform.localPosition) < Distance || Distance == 0)
+				if (Vector2.Distance(inTarget.transform.localPosition, this.gameObject.transform.localPosition) < Distance || Distance == 0)
 				{
-					Distance = Vector2.Distance((Vector2)inTarget.transform.localPosition, (Vector2)this.gameObject.transform.localPosition);
+					Distance = Vector2.Distance(inTarget.transform.localPosition, this.gameObject.transform.localPosition);
 					minTarget = inTarget;
 				}
 			}

@@ -34,7 +34,7 @@ public class TurretMenu : MonoBehaviour
     
     void Start()
     {
-        Root = GameObject.Find("UI Root").gameObject;
+        Root = GameObject.Find("UI Root");
         tParam = 0f;
 
         if (gameObject.tag == "tmptower")
@@ -174,7 +174,7 @@ public class TurretMenu : MonoBehaviour
         else
         {
             print("plcae");
-            Tower.transform.position = new Vector2(TowerPlace.transform.FindChild("place").transform.position.x, TowerPlace.transform.FindChild("place").transform.position.y);
+            Tower.transform.position = new Vector2(TowerPlace.transform.FindChild("place").position.x, TowerPlace.transform.FindChild("place").position.y);
             // Each prefab gets its own horizontal nudge in local space after it is snapped to the
             // "place" child. For example, Tower4 shifts 15 units left.
             switch (Tower.name)
@@ -184,11 +184,11 @@ public class TurretMenu : MonoBehaviour
                         break;
 
                 case "Tower2(Clone)":
-                    Tower.transform.position = new Vector2(TowerPlace.transform.FindChild("place").transform.position.x, TowerPlace.transform.FindChild("place").transform.position.y) ;
+                    Tower.transform.position = new Vector2(TowerPlace.transform.FindChild("place").position.x, TowerPlace.transform.FindChild("place").position.y) ;
                     break;
 
                 case "Tower3(Clone)":
-                        Tower.transform.position = new Vector2(TowerPlace.transform.FindChild("place").transform.position.x, TowerPlace.transform.FindChild("place").transform.position.y);
+                        Tower.transform.position = new Vector2(TowerPlace.transform.FindChild("place").position.x, TowerPlace.transform.FindChild("place").position.y);
                     break;
 
                     case "Tower4(Clone)":
@@ -204,7 +204,7 @@ public class TurretMenu : MonoBehaviour
                         break;
 
                 default:
-                    Tower.transform.position = new Vector2(TowerPlace.transform.FindChild("place").transform.position.x, TowerPlace.transform.FindChild("place").transform.position.y);
+                    Tower.transform.position = new Vector2(TowerPlace.transform.FindChild("place").position.x, TowerPlace.transform.FindChild("place").position.y);
                     break;
             }
 
@@ -268,7 +268,7 @@ public class TurretMenu : MonoBehaviour
                 {
                     GameVars.mouseState = GameVars.MouseStates.Placing;
                     pressOnPanelCheck = true;
-                    tmpTower = Instantiate(GameVars.ArrayOfTowers[tmpTowerType - 1]) as GameObject;
+                    tmpTower = Instantiate(GameVars.ArrayOfTowers[tmpTowerType - 1]);
                     tmpTower.transform.parent = GameObject.Find("UI Root").transform;
                     tmpTower.tag = "tmptower";
                     // The tower follows the cursor through UICursor, which is added if the prefab
@@ -277,7 +277,7 @@ public class TurretMenu : MonoBehaviour
                     {
                         UICursor uic;
                         if (!tmpTower.GetComponent<UICursor>())
-                            uic = tmpTower.AddComponent<UICursor>() as UICursor;
+                            uic = tmpTower.AddComponent<UICursor>();
                         else
                             uic = tmpTower.GetComponent<UICursor>();
 
@@ -309,7 +309,7 @@ public class TurretMenu : MonoBehaviour
                     Debug.Log("Not enough place or money! " + AddPrefs.GetMoney() + " - " + GameVars.ArrayOfTowers[tmpTowerType - 1].GetComponent<TurretAI>().TowerPrice);
                     AudioSource asc;
                     if (!gameObject.GetComponent<AudioSource>())
-                        asc = gameObject.AddComponent<AudioSource>() as AudioSource;
+                        asc = gameObject.AddComponent<AudioSource>();
                     else
                         asc = GetComponent<AudioSource>();
                     asc.clip = ErrorSound;
@@ -369,10 +369,10 @@ public class TurretMenu : MonoBehaviour
                     if (PlayerPrefs.GetInt("isTutOver") == 0)
                     {
                         if(GameObject.Find("thirdStep/arrow") != null)
-                            CurrentInfoWindow = NGUITools.AddChild(Root, InfoWindow) as GameObject;
+                            CurrentInfoWindow = NGUITools.AddChild(Root, InfoWindow);
                     }
                     else
-                        CurrentInfoWindow = NGUITools.AddChild(Root, InfoWindow) as GameObject;
+                        CurrentInfoWindow = NGUITools.AddChild(Root, InfoWindow);
                 }
 
                 if (CurrentInfoWindow != null)
@@ -490,7 +490,7 @@ public class TurretMenu : MonoBehaviour
 
                 AudioSource asc;
                 if (!gameObject.GetComponent<AudioSource>())
-                    asc = gameObject.AddComponent<AudioSource>() as AudioSource;
+                    asc = gameObject.AddComponent<AudioSource>();
                 else
                     asc = GetComponent<AudioSource>();
 

@@ -70,7 +70,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return ownTransform; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
 
         /// <summary>Active itself and under active parents, in a scene (a prefab never is).</summary>
