@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Text.RegularExpressions;
 
 /// <summary>
 /// Holds an enemy's health and health bar, and handles payout, the death sprite and the fade-out.
@@ -33,11 +32,6 @@ public class EnemyHP : MonoBehaviour {
 	
 	private void Awake()
 	{
-		int tmp = 0;
-		
-		if (Application.loadedLevelName!="HardLevel")
-			tmp = int.Parse(Regex.Match(Application.loadedLevelName, @"\d").Value);
-		
 		Root = GameObject.Find("UI Root");
        
 

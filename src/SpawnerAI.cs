@@ -152,7 +152,6 @@ public class SpawnerAI : MonoBehaviour
 	private void Level1Waves(GameObject spawnPoint)
 	{
 		//КОСТЫЛЬ КОСТЫЛИЩЕ
-		int cnt = 0;
 		// The wave size comes from waveAmount[Cnt] while the enemy type comes from
 		// GameVars.waveNumber; these two counters are expected to advance together.
 		for (int i = 0; i < waveAmount[Cnt]; i++) {
@@ -168,13 +167,11 @@ public class SpawnerAI : MonoBehaviour
                     break;
             default: break;
 			}
-			cnt++;
 		}
 	}
 	private void Level2Waves(GameObject[] spawnPoint)
 	{
 		//КОСТЫЛЬ КОСТЫЛИЩЕ
-		int cnt = 0;
 		for (int i = 0; i < waveAmount[Cnt]; i++) {
 			switch(GameVars.waveNumber){
 			case 0:
@@ -215,13 +212,11 @@ public class SpawnerAI : MonoBehaviour
 				break;
 			default: break;
 			}
-			cnt++;
 		}
 	}
 	private void Level3Waves(GameObject[] spawnPoint)
 	{
 		//КОСТЫЛЬ КОСТЫЛИЩЕ
-		int cnt = 0;
 		for (int i = 0; i < waveAmount[Cnt]; i++) {
 			switch(GameVars.waveNumber){
 			case 0:
@@ -274,13 +269,11 @@ public class SpawnerAI : MonoBehaviour
 				break;
 			default: break;
 			}
-			cnt++;
 		}
 	}
 	private void Level4Waves(GameObject[] spawnPoint)
 	{
 		//КОСТЫЛЬ КОСТЫЛИЩЕ
-		int cnt = 0;
 		for (int i = 0; i < waveAmount[Cnt]; i++) {
 			switch(GameVars.waveNumber){
 			case 0:
@@ -325,14 +318,11 @@ public class SpawnerAI : MonoBehaviour
 				break;
 			default: break;
 			}
-
-			cnt++;
 		}
 	}
 	private void Level5Waves(GameObject[] spawnPoint)
 	{
 		//КОСТЫЛЬ КОСТЫЛИЩЕ
-		int cnt = 0;
 		for (int i = 0; i < waveAmount[Cnt]; i++) {
 			switch(GameVars.waveNumber){
 			case 0:
@@ -377,8 +367,6 @@ public class SpawnerAI : MonoBehaviour
 				break;
 			default: break;
 			}
-
-			cnt++;
 		}
 	}
 	/// <summary>
@@ -389,7 +377,6 @@ public class SpawnerAI : MonoBehaviour
 	{
 		
 		//КОСТЫЛЬ КОСТЫЛИЩЕ
-		int cnt = 0;
 		for (int i = 0; i < waveAmount[Cnt]; i++) {
 
 			switch (GameVars.waveNumber) {
@@ -436,8 +423,6 @@ public class SpawnerAI : MonoBehaviour
 				break;
 			default: break;
 			}
-
-			cnt++;
 		}
 	}
 	private void Level7Waves(GameObject[] spawnPoint)
@@ -553,8 +538,6 @@ public class SpawnerAI : MonoBehaviour
         SpawnPosition(tmp, spawnPoint,i,gip);
 
         tmp.GetComponent<EnemyAI>().spawnPoint = spawnPoint;
-
-		return;
 	}
 	/// <summary>
 	/// Same as the three-argument overload, but with speedChange the speed is multiplied by 2.5
@@ -572,7 +555,6 @@ public class SpawnerAI : MonoBehaviour
 		if (speedChange) {
 			tmp.GetComponent<EnemyAI>().CurrentSpeed += tmp.GetComponent<EnemyAI>().CurrentSpeed*1.5f;
 		}
-		return;
 	}
 	/// <summary>
 	/// Lines mobs up from the spawn point, offset i diagonals along an axis and direction chosen

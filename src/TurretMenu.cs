@@ -214,8 +214,7 @@ public class TurretMenu : MonoBehaviour
 
             if (Tower != null)
             {
-                TurretAI TowerTurretai = Tower.GetComponent<TurretAI>();
-                TowerTurretai.Ground = TowerPlace;
+                Tower.GetComponent<TurretAI>().Ground = TowerPlace;
                 // The price is charged only on successful placement, not when the drag starts.
                 AddPrefs.DebetMoney((int)Tower.GetComponent<TurretAI>().TowerPrice);
             }
@@ -275,11 +274,8 @@ public class TurretMenu : MonoBehaviour
                     // lacks it. PlaceTowers disables it once the tower is set down.
                     if(Input.GetMouseButton(0)==true)
                     {
-                        UICursor uic;
                         if (!tmpTower.GetComponent<UICursor>())
-                            uic = tmpTower.AddComponent<UICursor>();
-                        else
-                            uic = tmpTower.GetComponent<UICursor>();
+                            tmpTower.AddComponent<UICursor>();
 
                         tmpTower.transform.localScale = new Vector3(1, 1, 1);
                     }
