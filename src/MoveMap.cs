@@ -168,7 +168,7 @@ public class MoveMap : MonoBehaviour
                     // One thaw starts per frozen enemy; after 4 s the last one still pending
                     // resets every enemy in GameVars.EnemyList, so a later freeze lasts its 4 s.
                     thawsPending++;
-                    StartCoroutine(StartAllEnemies(4f));
+                    StartCoroutine(StartAllEnemies(BuyInfo.freezeTime));
                 }
                 else
                 {
