@@ -76,15 +76,15 @@ public class EnemyAI: MonoBehaviour {
         
         Enemy = transform; // инициализация трансформа врага
 
-		int tmp = 0;
+		int levelNumber = 0;
 
 		// Only the first single digit of the level name is read. For example, "Level10" gives 1.
 		if (Application.loadedLevelName!="HardLevel")
-			tmp = int.Parse(Regex.Match(Application.loadedLevelName, @"\d").Value);
+			levelNumber = int.Parse(Regex.Match(Application.loadedLevelName, @"\d").Value);
 
 		// On levels 2 to 5 the spawn point chooses both the path and the base. A spawn point with
 		// any other name leaves EnemyPath null.
-		if (tmp==2 || tmp==3 || tmp==4 || tmp==5)
+		if (levelNumber==2 || levelNumber==3 || levelNumber==4 || levelNumber==5)
 		{
 			if (spawnPoint.name == "spawnPoint1")
 			{

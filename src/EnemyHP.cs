@@ -23,8 +23,8 @@ public class EnemyHP : MonoBehaviour {
 	
 	public bool deathCheck;
 
-    private AudioSource deathSoundGameObject;
-    private AudioSource enemySoundGameObject;
+    private AudioSource deathSoundSource;
+    private AudioSource enemySoundSource;
 	private UISprite hpBarSprite;
 	private GameObject tmpCoin;
 	
@@ -70,8 +70,8 @@ public class EnemyHP : MonoBehaviour {
         maxBar = hpBar.transform.localScale.x;
         tParam = 0.0f;
 
-        enemySoundGameObject = GetComponent<EnemyAI>().enemyAudioSource;
-		deathSoundGameObject = GameObject.Find("deathSound").GetComponent<AudioSource>();
+        enemySoundSource = GetComponent<EnemyAI>().enemyAudioSource;
+		deathSoundSource = GameObject.Find("deathSound").GetComponent<AudioSource>();
     }
 
     public void ChangeHP(float adjust)
@@ -132,8 +132,8 @@ public class EnemyHP : MonoBehaviour {
 			
 			if (deathSounds.Length > 0)
 			{
-	            deathSoundGameObject.clip = deathSounds[Random.Range(0, deathSounds.Length)];
-	            deathSoundGameObject.Play();
+	            deathSoundSource.clip = deathSounds[Random.Range(0, deathSounds.Length)];
+	            deathSoundSource.Play();
 			}
 
             GetComponent<UISpriteAnimation>().enabled = false;
@@ -155,9 +155,9 @@ public class EnemyHP : MonoBehaviour {
 		}
 		
 		if (GameVars.isOver || Navigation.timeScaling == 0)
-            deathSoundGameObject.volume = SoundMusic.soundVolume;
+            deathSoundSource.volume = SoundMusic.soundVolume;
         else if (!GameVars.isOver || Navigation.timeScaling == 1)
-            deathSoundGameObject.volume = SoundMusic.soundVolume;
+            deathSoundSource.volume = SoundMusic.soundVolume;
 		
 	}
 
@@ -176,7 +176,7 @@ public class EnemyHP : MonoBehaviour {
             GameVars.EnemyCount--;
         // This drops the shared source's count so that its loop stops when the last enemy of this
         // kind is gone.
-        enemySoundGameObject.GetComponent<EnemySound>().EnemiesCount--;
+        enemySoundSource.GetComponent<EnemySound>().EnemiesCount--;
 
         if (Application.loadedLevelName == "HardLevel" && GameVars.EnemyCount == 0)
             GameVars.hardLevelWavesCount++;

@@ -17,7 +17,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 	
 	private bool rewardBasedEventHandlersSet = false;
 	
-	private bool canShowBanner = false;
+	private bool canShowInterstitial = false;
 	private bool toShow = true;
 	
 	// Use this for initialization
@@ -26,7 +26,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 		{
 			if(PlayerPrefs.GetInt("buy") != 1)
 			{
-				canShowBanner = true;
+				canShowInterstitial = true;
 				RequestBanner();
 				RequestInterstitial();
 				bannerView.Show();
@@ -156,13 +156,13 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 					RequestInterstitial();
 				}
 				
-				if(canShowBanner)
+				if(canShowInterstitial)
 				{
 					if (interstitial.IsLoaded()) 
 					{
 						interstitial.Show();
-						canShowBanner = false;
-						StartCoroutine(DelayIntrstittial());
+						canShowInterstitial = false;
+						StartCoroutine(DelayInterstitial());
 					}
 					else 
 					{
@@ -173,10 +173,10 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour {
 		}
 	}
 	
-	private IEnumerator DelayIntrstittial()
+	private IEnumerator DelayInterstitial()
 	{
 		yield return new WaitForSeconds(75f);
-		canShowBanner = true;
+		canShowInterstitial = true;
 	}
 	
 	public void ShowRewardBasedVideo() {

@@ -47,7 +47,7 @@ public class Menu : MonoBehaviour
 
     private float _buttonCooldown;
     private bool _isOnCooldown;
-    private Vector3 tmpGO;
+    private Vector3 openPosition;
     public UILabel shopLabel;
     public UILabel buyLabel2;
 
@@ -302,13 +302,13 @@ public class Menu : MonoBehaviour
                 case "ResetCooldowns":
                     if (AddPrefs.GetMoney() >= 100)
                     {
-                        bool delitChk = false;
+                        bool anyReset = false;
 
                         // A power-up button counts as cooling down when its collider is disabled.
                         // Each one found is reset at once.
                         foreach (GameObject button in PowerUpButtons.Where(button => !button.GetComponent<Collider>().enabled))
                         {
-                            delitChk = true;
+                            anyReset = true;
                             button.GetComponent<Collider>().enabled = true;
                             button.GetComponent<Menu>().ReloadImage.GetComponent<UI2DSprite>().fillAmount = 0;
                             button.GetComponent<UISprite>().color = Color.white;
@@ -316,7 +316,7 @@ public class Menu : MonoBehaviour
                         }
                         // The 100 gems are charged once per press, and only if at least one button
                         // was actually reset.
-                        if (delitChk)
+                        if (anyReset)
                         {
                             AddPrefs.DebetMoney(100);
                         }
@@ -542,7 +542,7 @@ public class Menu : MonoBehaviour
                                     // The open position is saved before sliding off-screen so the
                                     // next press can slide back to it. The value is kept per
                                     // instance, so the first press must be a close.
-                                    tmpGO = gameObject.transform.parent.localPosition;
+                                    openPosition = gameObject.transform.parent.localPosition;
                                     // x = 1000 moves the panel off-screen to the right, with y
                                     // kept the same.
                                     TweenPosition.Begin(gameObject.transform.parent.gameObject, 0.5f,
@@ -551,7 +551,7 @@ public class Menu : MonoBehaviour
                                 else
                                 {
                                     Navigation.panelState = Navigation.PanelStates.Open;
-                                    TweenPosition.Begin(gameObject.transform.parent.gameObject, 0.5f, tmpGO);
+                                    TweenPosition.Begin(gameObject.transform.parent.gameObject, 0.5f, openPosition);
                                 }
                                 HelpArrow = SwitchBoolean(HelpArrow);
                                 break;
@@ -560,14 +560,14 @@ public class Menu : MonoBehaviour
                                     if (Navigation.smallPanelState == Navigation.PanelStates.Open)
                                     {
                                         Navigation.smallPanelState = Navigation.PanelStates.Close;
-                                        tmpGO = gameObject.transform.parent.localPosition;
+                                        openPosition = gameObject.transform.parent.localPosition;
                                         TweenPosition.Begin(gameObject.transform.parent.gameObject, 0.5f,
                                             new Vector2(835f, gameObject.transform.parent.localPosition.y));
                                     }
                                     else
                                     {
                                         Navigation.smallPanelState = Navigation.PanelStates.Open;
-                                        TweenPosition.Begin(gameObject.transform.parent.gameObject, 0.5f, tmpGO);
+                                        TweenPosition.Begin(gameObject.transform.parent.gameObject, 0.5f, openPosition);
                                     }
                                 }
                                 break;
@@ -639,9 +639,9 @@ public class Menu : MonoBehaviour
             {
                 // Opened from the small in-level panel, the background colour tween replays from
                 // its start.
-                var fon = ShopWindow.transform.FindChild("Texture").gameObject;
-                fon.GetComponent<TweenColor>().ResetToBeginning();
-                fon.GetComponent<TweenColor>().PlayForward();
+                var background = ShopWindow.transform.FindChild("Texture").gameObject;
+                background.GetComponent<TweenColor>().ResetToBeginning();
+                background.GetComponent<TweenColor>().PlayForward();
             }
             // Inside a level, opening or closing the shop also pauses or resumes the game.
             if (Application.loadedLevelName != "Menu")

@@ -84,7 +84,7 @@ public class SpawnerAI : MonoBehaviour
                     if (TutorialInGame.isThirdStepDone && !isThirdStep)
                     {
                         isThirdStep = true;
-                        TutorialInGame.testFour = true;
+                        TutorialInGame.isFourStepWaveSent = true;
                         print("third");
                         Level1Waves(GameVars.SpawnPoints[0]);
                     }
@@ -528,16 +528,16 @@ public class SpawnerAI : MonoBehaviour
 	//Работа по созданию и интеграции создонов на карту.
 	private void CreateMob(GameObject mob, GameObject spawnPoint, int i)
 	{
-		var tmp = NGUITools.AddChild(Root, mob);
+		var enemy = NGUITools.AddChild(Root, mob);
 		// The size is read from the prefab's UISprite, not the new instance, so every mob of one
 		// type gets the same spacing.
 		_sprite = mob.GetComponent<UISprite> ();
 		// The spacing step is the sprite's diagonal so mobs in a line do not overlap; a 30 x 40
 		// sprite gives 50.
-		float gip = Mathf.Sqrt (Mathf.Pow(_sprite.width,2) + Mathf.Pow(_sprite.height,2));
-        SpawnPosition(tmp, spawnPoint,i,gip);
+		float diagonal = Mathf.Sqrt (Mathf.Pow(_sprite.width,2) + Mathf.Pow(_sprite.height,2));
+        SpawnPosition(enemy, spawnPoint,i,diagonal);
 
-        tmp.GetComponent<EnemyAI>().spawnPoint = spawnPoint;
+        enemy.GetComponent<EnemyAI>().spawnPoint = spawnPoint;
 	}
 	/// <summary>
 	/// Same as the three-argument overload, but with speedChange the speed is multiplied by 2.5
@@ -545,72 +545,72 @@ public class SpawnerAI : MonoBehaviour
 	/// </summary>
 	protected virtual void CreateMob(GameObject mob, GameObject spawnPoint, int i, bool speedChange)
 	{
-		var tmp = NGUITools.AddChild(Root, mob);
+		var enemy = NGUITools.AddChild(Root, mob);
 		_sprite = mob.GetComponent<UISprite> ();
-		float gip = Mathf.Sqrt (Mathf.Pow(_sprite.width,2) + Mathf.Pow(_sprite.height,2));
-        SpawnPosition(tmp, spawnPoint, i, gip);
+		float diagonal = Mathf.Sqrt (Mathf.Pow(_sprite.width,2) + Mathf.Pow(_sprite.height,2));
+        SpawnPosition(enemy, spawnPoint, i, diagonal);
 
-        tmp.GetComponent<EnemyAI>().spawnPoint = spawnPoint;
+        enemy.GetComponent<EnemyAI>().spawnPoint = spawnPoint;
 
 		if (speedChange) {
-			tmp.GetComponent<EnemyAI>().CurrentSpeed += tmp.GetComponent<EnemyAI>().CurrentSpeed*1.5f;
+			enemy.GetComponent<EnemyAI>().CurrentSpeed += enemy.GetComponent<EnemyAI>().CurrentSpeed*1.5f;
 		}
 	}
 	/// <summary>
 	/// Lines mobs up from the spawn point, offset i diagonals along an axis and direction chosen
 	/// per level and per spawn point name.
 	/// </summary>
-	private void SpawnPosition(GameObject tmp, GameObject spawnPoint, int i, float gip)
+	private void SpawnPosition(GameObject enemy, GameObject spawnPoint, int i, float diagonal)
     {
         // Level 7 and HardLevel have no case of their own and line their mobs up as Level 1 does.
         switch (Application.loadedLevelName)
         {
             default:
             case "Level 1":
-                tmp.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x, spawnPoint.transform.localPosition.y + (i * gip));
+                enemy.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x, spawnPoint.transform.localPosition.y + (i * diagonal));
                 break;
             case "Level 2":
                 if (spawnPoint.name == "spawnPoint1")
                 {
-                    tmp.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x - (i * gip), spawnPoint.transform.localPosition.y);
+                    enemy.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x - (i * diagonal), spawnPoint.transform.localPosition.y);
                 }
                 else
                 {
-                    tmp.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x + (i * gip), spawnPoint.transform.localPosition.y);
+                    enemy.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x + (i * diagonal), spawnPoint.transform.localPosition.y);
                 }
                 break;
             case "Level 3":
                 if (spawnPoint.name == "spawnPoint1")
                 {
-                    tmp.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x, spawnPoint.transform.localPosition.y + (i * gip));
+                    enemy.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x, spawnPoint.transform.localPosition.y + (i * diagonal));
                 }
                 else
                 {
-                    tmp.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x + (i * gip), spawnPoint.transform.localPosition.y);
+                    enemy.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x + (i * diagonal), spawnPoint.transform.localPosition.y);
                 }
                 break;
             case "Level 4":
                 if (spawnPoint.name == "spawnPoint1")
                 {
-                    tmp.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x - (i * gip), spawnPoint.transform.localPosition.y);
+                    enemy.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x - (i * diagonal), spawnPoint.transform.localPosition.y);
                 }
                 else
                 {
-                    tmp.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x, spawnPoint.transform.localPosition.y + (i * gip));
+                    enemy.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x, spawnPoint.transform.localPosition.y + (i * diagonal));
                 }
                 break;
             case "Level 5":
                 if (spawnPoint.name == "spawnPoint1")
                 {
-                    tmp.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x, spawnPoint.transform.localPosition.y + (i * gip));
+                    enemy.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x, spawnPoint.transform.localPosition.y + (i * diagonal));
                 }
                 else
                 {
-                    tmp.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x, spawnPoint.transform.localPosition.y + (i * gip));
+                    enemy.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x, spawnPoint.transform.localPosition.y + (i * diagonal));
                 }
                 break;
             case "Level 6":
-                tmp.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x - (i * gip), spawnPoint.transform.localPosition.y);
+                enemy.transform.localPosition = new Vector2(spawnPoint.transform.localPosition.x - (i * diagonal), spawnPoint.transform.localPosition.y);
                 break;
         }
     }

@@ -354,7 +354,7 @@ public class TurretMenu : MonoBehaviour
                 GameVars.CurrentTower = gameObject;
                 // The upgrade price is truncated to an int. For example, an updTowerPrice of 75
                 // with a coefficient of 1.5 gives 112.
-                float update = (int)(gameObject.GetComponent<TurretAI>().updTowerPrice * GameVars.levelUpdateKoef);
+                float upgradePrice = (int)(gameObject.GetComponent<TurretAI>().updTowerPrice * GameVars.levelUpdateKoef);
 
                 if (CurrentInfoWindow == null)
                 {
@@ -375,7 +375,7 @@ public class TurretMenu : MonoBehaviour
                 {
                     if (gameObject.GetComponent<TurretHP>().TurretLevel < 5)
                     {
-                        GameObject.Find("UpgradeText").GetComponent<UILabel>().text = update.ToString();
+                        GameObject.Find("UpgradeText").GetComponent<UILabel>().text = upgradePrice.ToString();
                         GameObject.Find("DestroyText").GetComponent<UILabel>().text = sellCost.ToString();
                     } else
                     {
@@ -444,12 +444,12 @@ public class TurretMenu : MonoBehaviour
         // Upgrades are allowed from levels 1 and 2 only, so a tower tops out at level 3.
         if (currentLevel < 3)
         {
-            float update = (int)(Tower.GetComponent<TurretAI>().updTowerPrice * GameVars.levelUpdateKoef);
-            print(update);
-            Debug.Log(update + ", " + Tower.GetComponent<TurretHP>().towerType + ", " + currentLevel);
+            float upgradePrice = (int)(Tower.GetComponent<TurretAI>().updTowerPrice * GameVars.levelUpdateKoef);
+            print(upgradePrice);
+            Debug.Log(upgradePrice + ", " + Tower.GetComponent<TurretHP>().towerType + ", " + currentLevel);
             if (currentLevel == 4 && PlayerPrefs.GetInt(Tower.name + "buyCheck") == 0)
             {
-                if (AddPrefs.GetMoney() >= update)
+                if (AddPrefs.GetMoney() >= upgradePrice)
                 {
                     Tower.GetComponent<TurretHP>().CurrentFire.GetComponent<UISprite>().spriteName = Tower.GetComponent<TurretHP>().FireImages[currentLevel].name;
                     Tower.GetComponent<TurretHP>().CurrentFire.GetComponent<UISprite>().depth = 3;
@@ -459,12 +459,12 @@ public class TurretMenu : MonoBehaviour
                     Tower.GetComponent<TurretHP>().CurrentBullet.GetComponent<UISprite>().spriteName = Tower.GetComponent<TurretHP>().BulletImages[currentLevel].name;
                     Tower.GetComponent<TurretHP>().CurrentBullet.GetComponent<UISprite>().MakePixelPerfect();
                     Tower.GetComponent<TurretHP>().TurretLevel++;
-                    AddPrefs.DebetMoney((int) update);
+                    AddPrefs.DebetMoney((int) upgradePrice);
                     PlayerPrefs.SetInt(Tower.name + "buyCheck", 1);
                     InAppScript.SaveSettings();
                     Tower.GetComponent<TurretHP>().upgradeCheck = true;
                 }
-            } else if (AddPrefs.GetMoney() >= update)
+            } else if (AddPrefs.GetMoney() >= upgradePrice)
             {
                 Tower.GetComponent<TurretHP>().CurrentFire.GetComponent<UISprite>().depth = 3;
                 // The sprite arrays are zero-based, so indexing with the current level picks the
@@ -478,7 +478,7 @@ public class TurretMenu : MonoBehaviour
                 // The level is raised here, but the stats change on the next frame through
                 // upgradeCheck in TurretHP.Update.
                 Tower.GetComponent<TurretHP>().TurretLevel++;
-                AddPrefs.DebetMoney((int) update);
+                AddPrefs.DebetMoney((int) upgradePrice);
                 Tower.GetComponent<TurretHP>().upgradeCheck = true;
             } else
             {

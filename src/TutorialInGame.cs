@@ -34,7 +34,7 @@ public class TutorialInGame : MonoBehaviour
 	public UILabel tutorFourLabel;
 	public static bool isFourStepDone;
 	public static bool isOpenFourTutorial;
-	public static bool testFour;
+	public static bool isFourStepWaveSent;
 	public GameObject playBtnMain;
 	public GameObject playBtnTMP;
 	private int shownStep = 1;
@@ -61,7 +61,7 @@ public class TutorialInGame : MonoBehaviour
 		// step can open.
 		isOpenTutorialAllWindow = false;
 		isFirstStepDone = false;
-		testFour = false;
+		isFourStepWaveSent = false;
 		isSecondStepDone = false;
 		isThirdStepDone = false;
 		isOpenSecondTutorial = false;
@@ -104,7 +104,7 @@ public class TutorialInGame : MonoBehaviour
 		} else if (shownStep == 3 && isThirdStepDone) {
 			shownStep = 4;
 			CloseThirdStepTutorial();
-		} else if (shownStep == 4 && testFour && GameVars.EnemyCount == 0) {
+		} else if (shownStep == 4 && isFourStepWaveSent && GameVars.EnemyCount == 0) {
 			shownStep = 5;
 			OpenFourStepTutorial();
 		}
